@@ -1,0 +1,5 @@
+using Ixtetor.Galralin.Modularity;
+
+namespace Ixtetor.Galralin.ApiKeyAuthorization;
+
+public class ApiKeyAuthorizationApplicationContractsModule : GalralinModule;
