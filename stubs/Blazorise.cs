@@ -14,7 +14,7 @@ public enum Color { Secondary }
 public enum DateInputMode { DateTime }
 public enum IconName { Add, Check, Download, Search, Times }
 public enum SortDirection { None, Ascending, Descending }
-public enum TextColor { Default, Success, Danger }
+public enum TextColor { Success, Danger }
 public enum ValidationMode { Auto }
 
 public abstract class Tag(string element) : ComponentBase
@@ -99,9 +99,8 @@ public class Button : ComponentBase
     {
         builder.OpenElement(0, "button");
         builder.AddAttribute(1, "type", "button");
-        builder.AddAttribute(2, "class", Color.ToString().ToLowerInvariant());
-        builder.AddAttribute(3, "onclick", Clicked);
-        builder.AddContent(4, ChildContent);
+        builder.AddAttribute(2, "onclick", Clicked);
+        builder.AddContent(3, ChildContent);
         builder.CloseElement();
     }
 }
@@ -126,8 +125,7 @@ public class Icon : ComponentBase
     {
         builder.OpenElement(0, "i");
         builder.AddMultipleAttributes(1, Attributes);
-        builder.AddAttribute(2, "style", TextColor switch { TextColor.Success => "color:green", TextColor.Danger => "color:red", _ => null });
-        builder.AddContent(3, Name switch { IconName.Add => "+", IconName.Check => "✓", IconName.Download => "⤓", IconName.Search => "⌕", _ => "✗" });
+        builder.AddContent(2, Name switch { IconName.Add => "+", IconName.Check => "✓", IconName.Download => "⤓", IconName.Search => "⌕", _ => "✗" });
         builder.CloseElement();
     }
 }

@@ -7,14 +7,11 @@ public static class GalralinExtensions
 
     public static string EnsureEndsWith(this string text, char c) => text.EndsWith(c) ? text : text + c;
 
-    public static bool AddIfNotContains<T>(this ICollection<T> source, T item)
+    public static void AddIfNotContains<T>(this ICollection<T> source, T item)
     {
-        var add = !source.Contains(item);
-        if (add)
+        if (!source.Contains(item))
         {
             source.Add(item);
         }
-
-        return add;
     }
 }
