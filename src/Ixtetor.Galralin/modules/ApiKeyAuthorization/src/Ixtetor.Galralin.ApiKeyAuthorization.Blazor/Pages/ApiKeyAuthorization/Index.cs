@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using Ixtetor.Galralin.ApiKeyAuthorization.Localization;
 
@@ -14,13 +15,13 @@ public class Index : ComponentBase
     /// Sequence numbers 0 to 2 must stay constant for each element so the renderer can diff this
     /// tree against the previous render.
     /// </summary>
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.AddMarkupContent(0, "<h1>ApiKeyAuthorization</h1>\r\n");
-        __builder.OpenElement(1, "p");
+        builder.AddMarkupContent(0, "<h1>ApiKeyAuthorization</h1>\r\n");
+        builder.OpenElement(1, "p");
         // The message comes from the module's resource under "SamplePageMessage", so the text
         // follows the current UI culture.
-        __builder.AddContent(2, (string)((Microsoft.Extensions.Localization.IStringLocalizer)(L))["SamplePageMessage"]);
-        __builder.CloseElement();
+        builder.AddContent(2, L["SamplePageMessage"]);
+        builder.CloseElement();
     }
 }
