@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Ixtetor.Galralin.UI.Navigation;
 using Ixtetor.Galralin.ApiKeyAuthorization.Localization;
+using Ixtetor.Galralin.ApiKeyAuthorization.Permissions;
 
 namespace Ixtetor.Galralin.ApiKeyAuthorization.Blazor.Menus;
 
@@ -10,7 +11,7 @@ public class ApiKeyAuthorizationMenuContributor : IMenuContributor
     {
         // Only the main menu gets the sample page; every other menu falls through to the module
         // item below.
-        if (context.Menu.Name == Ixtetor.Galralin.UI.Navigation.StandardMenus.Main)
+        if (context.Menu.Name == StandardMenus.Main)
         {
             await ConfigureMainMenuAsync(context).ConfigureAwait(false);
         }
@@ -22,8 +23,6 @@ public class ApiKeyAuthorizationMenuContributor : IMenuContributor
 
     private static async Task ConfigureMainMenuAsync(MenuConfigurationContext context)
     {
-        var l = context.GetLocalizer<ApiKeyAuthorizationResource>();
-
         // Its name is the same Prefix the module item uses, so both items share the name
         // "ApiKeyAuthorization".
         context.Menu.AddItem(new ApplicationMenuItem(ApiKeyAuthorizationMenus.Prefix, displayName: "Sample Page", "/ApiKeyAuthorization", icon: "fa fa-globe"));
@@ -42,6 +41,6 @@ public class ApiKeyAuthorizationMenuContributor : IMenuContributor
     private static void AddMenuItemMyApiKeys(MenuConfigurationContext context, ApplicationMenuItem parentMenu)
     {
         // The entry is shown only to users granted the "ApiKeyAuthorization.MyApiKeys" permission.
-        parentMenu.AddItem(new ApplicationMenuItem("ApiKeyAuthorization.MyApiKeys", context.GetLocalizer<ApiKeyAuthorizationResource>()["Menu:MyApiKeys"], url: "/ApiKeyAuthorization/MyApiKeys", icon: "fa fa-file-alt", requiredPermissionName: "ApiKeyAuthorization.MyApiKeys"));
+        parentMenu.AddItem(new ApplicationMenuItem(ApiKeyAuthorizationMenus.MyApiKeys, context.GetLocalizer<ApiKeyAuthorizationResource>()["Menu:MyApiKeys"], url: "/ApiKeyAuthorization/MyApiKeys", icon: "fa fa-file-alt", requiredPermissionName: ApiKeyAuthorizationPermissions.MyApiKeys.Default));
     }
 }
